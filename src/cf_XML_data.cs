@@ -183,8 +183,7 @@ public class cf_XML_data
 
         using (XmlWriter writer = XmlWriter.Create(sz_file_name, settings))
         {
-            // Writing starts at index 1, so the pair at index 0 is never written.
-            int s32_index = 1;
+            int s32_index = 0;
 
             int s32_index_max = 0;
 
