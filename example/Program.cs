@@ -34,7 +34,11 @@ namespace Centurion_Plus_Setpoint_Editor
             print_list("S", xml_data.XML_snumbers, xml_data.s32_snum_count);
             print_list("M", xml_data.XML_mnumbers, xml_data.s32_mnum_count);
 
-            xml_data.save_xml_file(asz_args[1]);
+            if (!xml_data.save_xml_file(asz_args[1]))
+            {
+                Console.WriteLine("Could not save " + asz_args[1]);
+                return 1;
+            }
             Console.WriteLine("Saved to " + asz_args[1]);
             return 0;
         }

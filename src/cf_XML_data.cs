@@ -173,10 +173,12 @@ public class cf_XML_data
     }
 
     /// <summary>
-    /// Write errors are caught and ignored, so a failed save can leave a partial file.
+    /// Returns false if writing throws; what was written before the failure stays in the file.
     /// </summary>
-    public void save_xml_file(String sz_file_name)
+    public bool save_xml_file(String sz_file_name)
     {
+        bool result = true;
+
         XmlWriterSettings settings = new System.Xml.XmlWriterSettings();
         settings.Indent = true;
         settings.OmitXmlDeclaration = true;
@@ -198,7 +200,7 @@ public class cf_XML_data
                 String sz_value = XML_program_name[s32_index];
 
                 // Program pairs are written in stored order up to the first TotalPNumbers; if that
-                // name is missing, the index runs past the array and the save stops.
+                // name is missing, the save fails.
                 while (sz_value != "TotalPNumbers")
                 {
                     writer.WriteElementString(XML_program_name[s32_index], XML_program_data[s32_index++]);
@@ -245,9 +247,11 @@ public class cf_XML_data
             }
             catch
             {
-
+                result = false;
             }
         }
+
+        return result;
     }
     
 }

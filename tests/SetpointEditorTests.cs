@@ -78,7 +78,7 @@ namespace Centurion_Plus_Setpoint_Editor
             data.read_xml_data_file(WriteTemp(Setpoints));
             string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
-            data.save_xml_file(saved);
+            Assert.True(data.save_xml_file(saved));
 
             var again = new cf_XML_data();
             Assert.True(again.read_xml_data_file(saved));
@@ -89,6 +89,15 @@ namespace Centurion_Plus_Setpoint_Editor
             var root = XDocument.Load(saved).Root;
             Assert.Equal(new[] { "ProgramName", "Version", "PNumbers", "SNumbers", "MNumbers" }, root.Elements().Select(e => e.Name.LocalName));
             Assert.Equal(new[] { "TotalMNumbers", "M0", "M1", "M2" }, root.Element("MNumbers").Elements().Select(e => e.Name.LocalName));
+        }
+
+        [Fact]
+        public void Save_NonNumericTotal_ReturnsFalse()
+        {
+            var data = new cf_XML_data();
+            data.read_xml_data_file(WriteTemp(Setpoints.Replace(">2</TotalPNumbers>", ">two</TotalPNumbers>")));
+
+            Assert.False(data.save_xml_file(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml")));
         }
 
         [Fact]
